@@ -7,7 +7,6 @@ using Web.Framework;
 using Commons.BLL;
 using Commons.DAL;
 using Commons.Model;
-using Commons.Tools;
 using Wshelper;
 using Wshelper.Logging;
 using System.Web;

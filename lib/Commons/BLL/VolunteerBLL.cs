@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using Commons.DAL;
+using Commons.Model;
+
+namespace Commons.BLL
+{
+    public class VolunteerBLL : BaseDAL<VolunteerDto>
+    {
+        public VolunteerBLL() : base("mem_Volunteer")
+        {
+        }
+    }
+}

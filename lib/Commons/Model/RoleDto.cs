@@ -1,0 +1,10 @@
+using System;
+
+namespace Commons.Model
+{
+    public class RoleDto
+    {
+        public int ID { get; set; }
+        public string RoleName { get; set; }
+    }
+}
