@@ -10,6 +10,8 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Npgsql;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RegistrationSystem.Tests
 {
     /// <summary>
@@ -90,6 +92,11 @@ namespace RegistrationSystem.Tests
             return browser;
         }
 
+        public static Tuple<string, string, byte[]> File(string id, string fileName, byte[] content)
+        {
+            return Tuple.Create(id, fileName, content);
+        }
+
         public string Get(string path)
         {
             return Read(_http.GetAsync(Site.Url + path).Result);
@@ -113,7 +120,7 @@ namespace RegistrationSystem.Tests
                 form.RemoveAll(p => p.Key == "__EVENTTARGET");
                 form.Add(new KeyValuePair<string, string>("__EVENTTARGET", FullName(button.Substring(13))));
             }
-            else if (button.Contains("$") || Regex.IsMatch(Html, "name=\"[^\"]*\\$" + button + "\""))
+            else
             {
                 form.Add(new KeyValuePair<string, string>(FullName(button), "x"));
             }
@@ -138,8 +145,6 @@ namespace RegistrationSystem.Tests
 
         public string FullName(string id)
         {
-            if (id.Contains("$"))
-                return id;
             Match m = Regex.Match(Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"");
             return m.Success ? m.Groups[1].Value : id;
         }
@@ -159,7 +164,7 @@ namespace RegistrationSystem.Tests
             {
                 Dictionary<string, string> a = Attributes(input.Value);
                 string type = a.ContainsKey("type") ? a["type"] : "text";
-                if (!a.ContainsKey("name") || type == "submit" || type == "file" || type == "button" || type == "image")
+                if (!a.ContainsKey("name") || a.ContainsKey("disabled") || type == "submit" || type == "file" || type == "button" || type == "image")
                     continue;
                 if ((type == "radio" || type == "checkbox") && !a.ContainsKey("checked"))
                     continue;
@@ -169,7 +174,7 @@ namespace RegistrationSystem.Tests
             {
                 var options = Regex.Matches(select.Groups[2].Value, "<option[^>]*>").Cast<Match>().Select(o => Attributes(o.Value)).ToList();
                 var chosen = options.FirstOrDefault(o => o.ContainsKey("selected")) ?? options.FirstOrDefault();
-                if (chosen != null)
+                if (chosen != null && !Attributes(select.Groups[1].Value).ContainsKey("disabled"))
                     form.Add(new KeyValuePair<string, string>(Attributes(select.Groups[1].Value)["name"], chosen["value"]));
             }
             foreach (Match area in Regex.Matches(Html, "<textarea([^>]*)>(.*?)</textarea>", RegexOptions.Singleline))

@@ -75,10 +75,8 @@ namespace RegistrationSystem.Admin.Edit
                 }
                 this.txtWeiXinUrl.Text = collegeDto.WeiXinUrl;
                 this.rdStatus.SelectedValue = collegeDto.Status.ToString();
-                // "hh" is the 12-hour clock with no AM/PM marker, so 14:05 and 02:05 display the
-                // same.
-                this.txtCreateDate.Text = collegeDto.CreateDate.ToString("yyyy-MM-dd hh:mm:ss");
-                this.txtUpdateDate.Text = collegeDto.UpdateDate.ToString("yyyy-MM-dd hh:mm:ss");
+                this.txtCreateDate.Text = collegeDto.CreateDate.ToString("yyyy-MM-dd HH:mm:ss");
+                this.txtUpdateDate.Text = collegeDto.UpdateDate.ToString("yyyy-MM-dd HH:mm:ss");
             }
         }
 

@@ -153,9 +153,10 @@ namespace RegistrationSystem.Admin.Edit
             if (e.CommandName == "Delete")
             {
                 int index = Convert.ToInt32(e.CommandArgument);
-                // CommandArgument must be the item's row index into queslist; quesnum is not
-                // lowered, so after deletions the cap of 8 is reached early.
+                // CommandArgument must be the item's row index into queslist; quesnum follows the
+                // list's count so the cap of 8 counts the questions that remain.
                 queslist.Remove(queslist[index]);
+                quesnum = queslist.Count;
                 rt_List.DataSource = queslist;
                 rt_List.DataBind();
             }
