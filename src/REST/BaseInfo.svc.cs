@@ -48,11 +48,11 @@ namespace RegistrationSystem.REST
         #endregion
 
         #region 学校基本信息
+        [OperationContract]
         [WebGet(UriTemplate = "collegelist")]
         public ResponseResultList<CollegeNameItem> GetCollegeName()
         {
             ResponseResultList<CollegeNameItem> resultList = new ResponseResultList<CollegeNameItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 List<CollegeDto> list = _collegeBLL.GetList(null, string.Format("Status='1' and ID in (select CollegeID from dbo.edu_CollegeRegisterInfo where Status='1')"), "");
@@ -80,11 +80,11 @@ namespace RegistrationSystem.REST
             return resultList;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "collegewechat", Method = "POST")]
         public ResponseResultData<CollegeWeChatItem> GetCollegeWeChat(Stream stream)
         {
             ResponseResultData<CollegeWeChatItem> resultData = new ResponseResultData<CollegeWeChatItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 CollegeInfoRequest request = new CollegeInfoRequest();
@@ -118,11 +118,11 @@ namespace RegistrationSystem.REST
             return resultData;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "collegearea", Method = "POST")]
         public ResponseResultList<CollegeNameItem> GetCollegeArea(Stream stream)
         {
             ResponseResultList<CollegeNameItem> resultList = new ResponseResultList<CollegeNameItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 CollegeInfoRequest request = new CollegeInfoRequest();
@@ -161,11 +161,11 @@ namespace RegistrationSystem.REST
             return resultList;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "collegegrade", Method = "POST")]
         public ResponseResultList<CollegeNameItem> GetCollegeGrade(Stream stream)
         {
             ResponseResultList<CollegeNameItem> resultList = new ResponseResultList<CollegeNameItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 CollegeInfoRequest request = new CollegeInfoRequest();
@@ -196,11 +196,11 @@ namespace RegistrationSystem.REST
             return resultList;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "collegemajor", Method = "POST")]
         public ResponseResultList<CollegeFacultyItem> GetCollegeMajor(Stream stream)
         {
             ResponseResultList<CollegeFacultyItem> resultList = new ResponseResultList<CollegeFacultyItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 CollegeInfoRequest request = new CollegeInfoRequest();
@@ -240,11 +240,11 @@ namespace RegistrationSystem.REST
             return resultList;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "collegequestion", Method = "POST")]
         public ResponseResultList<CollegeQuestionItem> GetCollegeQuestion(Stream stream)
         {
             ResponseResultList<CollegeQuestionItem> resultList = new ResponseResultList<CollegeQuestionItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 CollegeInfoRequest request = new CollegeInfoRequest();
@@ -275,11 +275,11 @@ namespace RegistrationSystem.REST
             return resultList;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "collegeinfo", Method = "POST")]
         public ResponseResultData<CollegeRegisterInfoItem> GetCollegeInfo(Stream stream)
         {
             ResponseResultData<CollegeRegisterInfoItem> resultData = new ResponseResultData<CollegeRegisterInfoItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 CollegeInfoRequest request = new CollegeInfoRequest();
@@ -319,11 +319,11 @@ namespace RegistrationSystem.REST
             return resultData;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "highschool", Method = "POST")]
         public ResponseResultList<CollegeNameItem> GetHighSchool(Stream stream)
         {
             ResponseResultList<CollegeNameItem> resultList = new ResponseResultList<CollegeNameItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 HighSchoolRequest request = new HighSchoolRequest();
@@ -354,11 +354,11 @@ namespace RegistrationSystem.REST
             return resultList;
         }
 
+        [OperationContract]
         [WebGet(UriTemplate = "provincelist")]
         public ResponseResultList<ProvinceItem> GetProvinceList()
         {
             ResponseResultList<ProvinceItem> resultList = new ResponseResultList<ProvinceItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 List<CollegeDto> list = _collegeBLL.GetList(null, string.Format("Status='1' and ID in (select CollegeID from dbo.edu_CollegeRegisterInfo where Status='1')"), "");

@@ -31,11 +31,11 @@ namespace RegistrationSystem.REST
         UserBLL _userBLL = new UserBLL();
         SiteConfigBLL _configBLL = new SiteConfigBLL();
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "phone", Method = "POST")]
         public ResponseResultData VolunteerBindByPhone(Stream stream)
         {
             ResponseResultData res = new ResponseResultData();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 VolunteerPhoneRequest requestData = new VolunteerPhoneRequest();
@@ -74,11 +74,11 @@ namespace RegistrationSystem.REST
             return res;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "register", Method = "POST")]
         public ResponseResultData<VolunteerItem> RegisterVolunteer(Stream stream)
         {
             ResponseResultData<VolunteerItem> res = new ResponseResultData<VolunteerItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 VolunteerRegRequest requestData = new VolunteerRegRequest();
@@ -162,11 +162,11 @@ namespace RegistrationSystem.REST
             return res;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "question", Method = "POST")]
         public ResponseResultData VolunteerQuestion(Stream stream)
         {
             ResponseResultData res = new ResponseResultData();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 //思考题
@@ -203,11 +203,11 @@ namespace RegistrationSystem.REST
             return res;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "isreg", Method = "POST")]
         public ResponseResultData<ResponseIntItem> Register(Stream stream)
         {
             ResponseResultData<ResponseIntItem> res = new ResponseResultData<ResponseIntItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 UserRequest requestData = new UserRequest();
@@ -236,11 +236,11 @@ namespace RegistrationSystem.REST
             return res;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "teammate", Method = "POST")]
         public ResponseResultList<TeammateItem> Teammate(Stream stream)
         {
             ResponseResultList<TeammateItem> res = new ResponseResultList<TeammateItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 UserRequest requestData = new UserRequest();
@@ -295,11 +295,11 @@ namespace RegistrationSystem.REST
             return res;
         }
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "team", Method = "POST")]
         public ResponseResultList<TeamItem> TeamList(Stream stream)
         {
             ResponseResultList<TeamItem> res = new ResponseResultList<TeamItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 TeamRequest requestData = new TeamRequest();
@@ -362,11 +362,11 @@ namespace RegistrationSystem.REST
             return res;
         }
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "mycode", Method = "POST")]
         public ResponseResultData<ResponseItem> MyCode(Stream stream)
         {
             ResponseResultData<ResponseItem> res = new ResponseResultData<ResponseItem>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 UserRequest requestData = new UserRequest();
@@ -402,11 +402,11 @@ namespace RegistrationSystem.REST
             return res;
         }
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "dividelist", Method = "POST")]
         public ResponseResultData<DivideCash> GetDivideList(Stream stream)
         {
             ResponseResultData<DivideCash> res = new ResponseResultData<DivideCash>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             try
             {
                 UserRequest requestData = new UserRequest();

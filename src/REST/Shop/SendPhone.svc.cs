@@ -21,11 +21,11 @@ namespace RegistrationSystem.REST.Shop
         PhoneVerifyBLL _verifyBLL = new PhoneVerifyBLL();
         UserBLL _userBLL = new UserBLL();
 
+        [OperationContract]
         [WebInvoke(UriTemplate = "{phone}", Method = "POST")]
         public ResponseResultData<ResponseResults> Post(string phone)
         {
             ResponseResultData<ResponseResults> results = new ResponseResultData<ResponseResults>();
-            WebOperationContext.Current.OutgoingResponse.Format = WebMessageFormat.Json;
             string code = Assistant.GetRandomCode(6);//生成验证码
             string safePhone = (phone ?? string.Empty).Replace("'", "''");
             List<PhoneVerifyDto> last = _verifyBLL.GetList(1, string.Format("Phone='{0}' and CreateDate>'{1}' and IsUse=0 AND Status='1'", safePhone, DateTime.Now.AddMinutes(-10)), "CreateDate DESC");
