@@ -128,7 +128,12 @@ namespace RegistrationSystem.Tests
             foreach (var pair in form)
                 content.Add(new StringContent(pair.Value, Encoding.UTF8), pair.Key);
             foreach (var file in files)
-                content.Add(new ByteArrayContent(file.Item3), FullName(file.Item1), file.Item2);
+            {
+                // A browser sends an empty file field as filename="".
+                var part = new ByteArrayContent(file.Item3);
+                part.Headers.Add("Content-Disposition", "form-data; name=\"" + FullName(file.Item1) + "\"; filename=\"" + file.Item2 + "\"");
+                content.Add(part);
+            }
             string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
             Uri target = new Uri(Response.RequestMessage.RequestUri, action);
             return Read(_http.PostAsync(target, content).Result);

@@ -350,8 +350,7 @@ namespace RegistrationSystem.Admin.Content
                     IRow row = sheet.GetRow(i);
                     // Column 2 (campus) may be blank here because a blank campus is filled with
                     // the default further down. Columns 8 and 11 to 13 are optional in the same
-                    // way, but they are still read below, so a missing cell there lands in the
-                    // per-row catch.
+                    // way: GetValue gives "" for a missing cell, so they are read as empty.
                     if (row == null || row.GetCell(0)==null || row.GetCell(1)==null || row.GetCell(3) == null || row.GetCell(4) == null
                         || row.GetCell(5) == null || row.GetCell(6) == null || row.GetCell(7) == null || row.GetCell(9) == null
                         || row.GetCell(10) == null || row.GetCell(14) == null || row.GetCell(15) == null || row.GetCell(16) == null
