@@ -75,7 +75,7 @@ http {
     }
 }
 CONF
-    mono stubs/Gateway/bin/Debug/net48/Gateway.exe $STUB_PORT "$RUN/sms.txt" > "$RUN/gateway.log" 2>&1 &
+    mono stubs/Gateway/bin/Debug/net48/Gateway.exe $STUB_PORT "$RUN/sms.txt" src/Web.config > "$RUN/gateway.log" 2>&1 &
     PIDS+=($!)
     fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT > "$RUN/fastcgi.log" 2>&1 &
     PIDS+=($!)

@@ -453,6 +453,7 @@ namespace RegistrationSystem.REST
                 var zstream = tokeResult.GetResponseStream();
                 StreamReader sr = new StreamReader(zstream);
                 var tokenstr = sr.ReadToEnd();
+                tokeResult.Close();
 
                 WXAccessTokenItem tokenitem = Newtonsoft.Json.JsonConvert.DeserializeObject<WXAccessTokenItem>(tokenstr);
                 if(!string.IsNullOrWhiteSpace(tokenitem.errcode))
@@ -476,11 +477,13 @@ namespace RegistrationSystem.REST
                             var zstreamerror = result.GetResponseStream();
                             StreamReader srerror = new StreamReader(zstreamerror);
                             var resultstr = srerror.ReadToEnd();
+                            result.Close();
                             LoggerFactory.CreateLog().Debug(string.Format("wxcodepicture:result={0}", resultstr));
                             return;
                         }
                         var zstreamresult = result.GetResponseStream();
                         byte[] bytes = StreamToBytes(zstreamresult);
+                        result.Close();
 
                         File.WriteAllBytes(path, bytes);
                     }

@@ -68,6 +68,22 @@ namespace RegistrationSystem.Tests
         }
 
         [Fact]
+        public void MyCodeFetchesTheCodeImageOnceAndAnswersItsUrl()
+        {
+            int user = Rest.User();
+            string file = System.IO.Path.Combine(Site.WebRoot, "Upload", "img", "MyCode", "wxcode" + user + ".PNG");
+            string url = (string)Rest.Post("VolunteerMothed.svc/mycode", new { userid = user })["data"]["results"];
+            Assert.EndsWith("/Upload/img/MyCode/wxcode" + user + ".PNG", url);
+            byte[] png = System.IO.File.ReadAllBytes(file);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+
+            System.IO.File.WriteAllText(file, "kept");
+            Assert.Equal(url, (string)Rest.Post("VolunteerMothed.svc/mycode", new { userid = user })["data"]["results"]);
+            Assert.Equal("kept", System.IO.File.ReadAllText(file));
+            Assert.Equal("没有找到您的信息", (string)Rest.Post("VolunteerMothed.svc/mycode", new { userid = -1 })["message"]);
+        }
+
+        [Fact]
         public void DivideListAnswersTheUsersMoneyAndTheAmounts()
         {
             var data = Rest.Post("VolunteerMothed.svc/dividelist", new { userid = Rest.User(150.5m) })["data"];
