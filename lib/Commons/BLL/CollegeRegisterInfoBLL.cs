@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Commons.DAL;
 using Commons.Model;
 
@@ -12,8 +11,7 @@ namespace Commons.BLL
 
         public CollegeRegisterInfoDto GetModelByCollegeId(int collegeId)
         {
-            List<CollegeRegisterInfoDto> list = GetListBy("CollegeID", collegeId);
-            return list.Count > 0 ? list[0] : null;
+            return GetModelBy("CollegeID", collegeId);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Commons.DAL;
 using Commons.Model;
 

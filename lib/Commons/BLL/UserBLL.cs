@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Commons.DAL;
 using Commons.Model;
 
@@ -15,8 +14,7 @@ namespace Commons.BLL
         /// </summary>
         public UserDto GetModelByLoginName(string loginName)
         {
-            List<UserDto> list = GetListBy("LoginName", loginName);
-            return list.Count > 0 ? list[0] : null;
+            return GetModelBy("LoginName", loginName);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Commons.DAL
         /// </summary>
         public T GetModel(int id)
         {
-            return GetListBy("ID", id).FirstOrDefault();
+            return GetModelBy("ID", id);
         }
 
         /// <summary>
@@ -65,6 +65,14 @@ namespace Commons.DAL
             List<object> values = Columns.Select(p => p.GetValue(model)).ToList();
             values.Add(typeof(T).GetProperty("ID").GetValue(model));
             return DbHelper.ExecuteNonQuery(sql, values.ToArray()) > 0;
+        }
+
+        /// <summary>
+        /// The first row (by ID) whose column holds the value, or null.
+        /// </summary>
+        protected T GetModelBy(string column, object value)
+        {
+            return GetListBy(column, value).FirstOrDefault();
         }
 
         protected List<T> GetListBy(string column, object value)

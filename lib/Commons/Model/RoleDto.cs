@@ -1,5 +1,3 @@
-using System;
-
 namespace Commons.Model
 {
     public class RoleDto
