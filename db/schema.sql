@@ -35,9 +35,12 @@ CREATE TABLE shop_Material (ID serial PRIMARY KEY, Title text, PathUrl text, Col
 
 CREATE TABLE sys_SiteConfig (ID serial PRIMARY KEY, VolunteerYear int, CollegeName text);
 
--- What the code reads and nothing creates: the site's settings and its college, the roles that
+-- What the code reads and nothing creates: the site's settings and its college (with the
+-- registration info that CollegeSchoolEdit.AddRegInfo gives a new college), the roles that
 -- AdminEdit lists, and the first administrator (login admin, password admin123).
 INSERT INTO edu_College (Name, Abstract, Status, CreateDate, UpdateDate) VALUES ('示例大学', '', 1, now(), now());
+INSERT INTO edu_CollegeRegisterInfo (CollegeID, Name, StudentCode, Phone, QQ, WeiXin, Email, CardID, Area, HighSchool, Captain, Status)
+    VALUES (1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1);
 INSERT INTO sys_SiteConfig (VolunteerYear, CollegeName) VALUES (2026, '示例大学');
 INSERT INTO mem_Role (RoleName) VALUES ('超级管理员'), ('学校管理员');
 INSERT INTO mem_User (LoginName, Password, RealName, Phone, Sex, Status, IsLocked, LoginCount, LoginDate, CollegeId, CreateDate)

@@ -16,13 +16,17 @@ namespace RegistrationSystem.Tests
         private static readonly string[] Headers = "年份 学校 校区 院系 专业 年级 学号 姓名 性别 身份证 手机号 微信 QQ 邮箱 目标省份 目标城市 目标县区 目标高中 是否申请队长".Split(' ');
 
         /// <summary>
-        /// Gives the site's configured college (示例大学) exactly the questions 问甲 and 问乙.
+        /// Gives the site's configured college (示例大学) exactly the questions 问甲 and 问乙 on
+        /// CollegeSchoolResInfo, which saves only where the seed gave it its registration info.
         /// </summary>
         private static int[] ConfiguredQuestions()
         {
             object college = Site.Scalar("SELECT ID FROM edu_College WHERE Name='示例大学'");
-            Site.Query("DELETE FROM edu_CollegeRegisterQuestion WHERE CollegeID=@p0", college);
-            return new[] { "问甲", "问乙" }.Select(q => Site.Insert("INSERT INTO edu_CollegeRegisterQuestion (CollegeID, Question) VALUES (@p0, @p1)", college, q)).ToArray();
+            Browser browser = Browser.SignedIn();
+            browser.Get("/Admin/Edit/CollegeSchoolResInfo.aspx?id=" + college);
+            browser.Post("btnAddQuestion");
+            Assert.Contains("提交成功", browser.Post("btnSubmit", new Dictionary<string, string> { { "rt_List$ctl00$txtQues", "问甲" }, { "rt_List$ctl01$txtQues", "问乙" }, { "rt_List$ctl02$txtQues", "" } }));
+            return Site.Query("SELECT ID FROM edu_CollegeRegisterQuestion WHERE CollegeID=@p0 ORDER BY ID", college).Rows.Cast<System.Data.DataRow>().Select(r => (int)r[0]).ToArray();
         }
 
         private static List<string> Cells(IRow row)
