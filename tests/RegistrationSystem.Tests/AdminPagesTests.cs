@@ -186,8 +186,20 @@ namespace RegistrationSystem.Tests
 
             browser.Get("/Admin/Shop/Edit/MaterialEdit.aspx?id=" + material["id"]);
             Assert.Contains("/Upload/file/Material/" + file, browser.Html);
-            browser.Post("btnSubmit", new Dictionary<string, string> { { "txtTitle", title + "改" } });
-            Assert.Equal(file, Site.Scalar("SELECT PathUrl FROM shop_Material WHERE Title=@p0", title + "改"));
+            // A script file is not kept, and a title with markup shows as text.
+            string folder = Path.Combine(Site.WebRoot, "Upload", "file", "Material");
+            int scripts = Directory.GetFiles(folder, "*.aspx").Length;
+            browser.Post("btnSubmit", new Dictionary<string, string> { { "txtTitle", title + "<改>" } }, Browser.File("fileMaterial", "page.aspx", content));
+            Assert.Equal(file, Site.Scalar("SELECT PathUrl FROM shop_Material WHERE Title=@p0", title + "<改>"));
+            Assert.Equal(scripts, Directory.GetFiles(folder, "*.aspx").Length);
+            Assert.Contains(title + "&lt;改&gt;</a>", browser.Get("/Admin/Shop/Edit/MaterialEdit.aspx?id=" + material["id"]));
+
+            // A material of a university that is no longer active opens and keeps its university.
+            int closed = Rest.College(Site.Unique("闭"), 0);
+            int closedMaterial = Site.Insert("INSERT INTO shop_Material (Title, PathUrl, CollegeID, Status, CreateDate) VALUES (@p0, '', @p1, 1, now())", title + "闭", closed);
+            browser.Get("/Admin/Shop/Edit/MaterialEdit.aspx?id=" + closedMaterial);
+            Assert.Contains("提交成功", browser.Post("btnSubmit"));
+            Assert.Equal(closed, Site.Scalar("SELECT CollegeID FROM shop_Material WHERE ID=@p0", closedMaterial));
         }
     }
 }

@@ -53,7 +53,13 @@ namespace RegistrationSystem.Admin.Shop.Edit
                 txtTitle.Text = dto.Title;
                 if (!string.IsNullOrWhiteSpace(dto.PathUrl))
                 { 
-                    this.litMaterialFile.Text = "<a target='_blank' href='"+Web.Framework.Html.WebUrls.Instance().ShowFile("Material",dto.PathUrl)+"'>"+dto.Title+"</a>";
+                    this.litMaterialFile.Text = "<a target='_blank' href='"+Web.Framework.Html.WebUrls.Instance().ShowFile("Material",dto.PathUrl)+"'>"+HttpUtility.HtmlEncode(dto.Title)+"</a>";
+                }
+                // The list holds active colleges only, so a material's inactive college is added.
+                if (ddlCollege.Items.FindByValue(dto.CollegeID.ToString()) == null)
+                {
+                    CollegeDto college = _collegeBLL.GetModel(dto.CollegeID);
+                    ddlCollege.Items.Add(new ListItem(college == null ? dto.CollegeID.ToString() : college.Name, dto.CollegeID.ToString()));
                 }
                 ddlCollege.SelectedValue = dto.CollegeID.ToString();
                 txtRemarks.Text = dto.Remarks;
@@ -105,7 +111,7 @@ namespace RegistrationSystem.Admin.Shop.Edit
         //修改某条记录
         private int EditData(int id)
         {
-            int flag = 1;
+            int flag = 0;
             var model = _materialBLL.GetModel(id);
             if (model != null)
             {
@@ -115,7 +121,7 @@ namespace RegistrationSystem.Admin.Shop.Edit
                 string filePath=UploadFile(fileMaterial.PostedFile, "Material");
                 if(!string.IsNullOrWhiteSpace(filePath))
                     model.PathUrl = filePath;
-                _materialBLL.Update(model);
+                flag = _materialBLL.Update(model) ? 1 : 0;
             }
             return flag;
         }
@@ -131,6 +137,11 @@ namespace RegistrationSystem.Admin.Shop.Edit
                 if (hpf.ContentLength == 0 || hpf.ContentLength >= 315000000)
                     return "";
                 string ext = Path.GetExtension(fileName);
+                // Only document, archive, image and media files are kept: the folder is served, so
+                // a script file saved there would run when requested.
+                string[] fileExts = { ".pdf", ".doc", ".docx", ".xls", ".xlsx", ".ppt", ".pptx", ".txt", ".zip", ".rar", ".7z", ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".mp3", ".mp4" };
+                if (string.IsNullOrEmpty(ext) || Array.IndexOf(fileExts, ext.ToLowerInvariant()) < 0)
+                    return "";
                 DateTime now = DateTime.Now;
                 fileName = now.Year.ToString() + now.Month.ToString() + now.Day.ToString() + now.Hour.ToString()
                     + now.Second.ToString() + now.Minute.ToString() + now.Millisecond.ToString()
