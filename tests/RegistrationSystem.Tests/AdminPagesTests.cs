@@ -68,17 +68,19 @@ namespace RegistrationSystem.Tests
         [Fact]
         public void CollegeSchoolResInfoSavesFieldsAndQuestionsInOrder()
         {
-            Browser browser = Browser.SignedIn();
-            int id = AddCollege(browser);
-            string page = "/Admin/Edit/CollegeSchoolResInfo.aspx?id=" + id;
+            Browser browser = Browser.SignedIn(), other = Browser.SignedIn();
+            int id = AddCollege(browser), otherId = AddCollege(other);
+            string page = "/Admin/Edit/CollegeSchoolResInfo.aspx?id=";
 
-            browser.Get(page);
-            browser.Post("btnAddQuestion", new Dictionary<string, string> { { "rdQQ", "0" } });
+            // Another editor opens another university meanwhile; a box's typed text survives adding.
+            browser.Get(page + id);
+            other.Get(page + otherId);
+            browser.Post("btnAddQuestion", new Dictionary<string, string> { { "rdQQ", "0" }, { "rt_List$ctl01$txtQues", "改过" } });
             browser.Post("rt_List$ctl00$btnDelete");
             Assert.Contains("提交成功", browser.Post("btnSubmit", new Dictionary<string, string> { { "rt_List$ctl03$txtQues", "新问题" } }));
-            Assert.Equal(0, Site.Scalar("SELECT QQ FROM edu_CollegeRegisterInfo WHERE CollegeID=@p0", id));
+            Assert.Equal("0/1", Site.Scalar("SELECT QQ FROM edu_CollegeRegisterInfo WHERE CollegeID=@p0", id) + "/" + Site.Scalar("SELECT QQ FROM edu_CollegeRegisterInfo WHERE CollegeID=@p0", otherId));
             var questions = Site.Query("SELECT Question FROM edu_CollegeRegisterQuestion WHERE CollegeID=@p0 ORDER BY ID", id).Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]);
-            Assert.Equal(new[] { "志愿服务经历", "活动策划或团队合作经历", "骨干工作构想", "新问题" }, questions);
+            Assert.Equal(new[] { "改过", "活动策划或团队合作经历", "骨干工作构想", "新问题" }, questions);
         }
 
         [Fact]

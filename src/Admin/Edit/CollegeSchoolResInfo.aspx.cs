@@ -24,27 +24,34 @@ namespace RegistrationSystem.Admin.Edit
 
 
         /// <summary>
-        /// Static fields are shared by every user and request in the application, so two staff
-        /// editing at once overwrite each other's question list, count and university ID.
+        /// This request's university ID, question list and count: each postback reads them back
+        /// from its own form, so two staff editing at once keep apart.
         /// </summary>
-        private static List<CollegeRegisterQuestionDto> queslist = new List<CollegeRegisterQuestionDto>();
+        private List<CollegeRegisterQuestionDto> queslist = new List<CollegeRegisterQuestionDto>();
 
-        private static int Id = 0;
-        private static int quesnum = 1;
+        private int Id = 0;
+        private int quesnum = 1;
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
             {
                 if (!string.IsNullOrWhiteSpace(Request.QueryString["id"]))
                 {
-                     // Resets the shared state on each first load; postbacks rely on these values
-                     // surviving from that load.
+                     // First load of this university's page.
                      quesnum = 1;
                      queslist = new List<CollegeRegisterQuestionDto>();
                     this.hidID.Value = Request.QueryString["id"];
                     Id = Convert.ToInt32(this.hidID.Value);
                     BindData();
                 }
+            }
+            else
+            {
+                // The questions as typed in the boxes, so adding or deleting one keeps the text.
+                Id = TypeConverter.StrToInt(this.hidID.Value);
+                foreach (RepeaterItem item in rt_List.Items)
+                    queslist.Add(new CollegeRegisterQuestionDto() { CollegeID = Id, Question = (item.FindControl("txtQues") as TextBox).Text });
+                quesnum = queslist.Count;
             }
         }
 
