@@ -30,6 +30,7 @@ namespace RegistrationSystem.REST
         CollegeBLL _collegeBLL = new CollegeBLL();
         UserBLL _userBLL = new UserBLL();
         SiteConfigBLL _configBLL = new SiteConfigBLL();
+        PhoneVerifyBLL _verifyBLL = new PhoneVerifyBLL();
 
         [OperationContract]
         [WebInvoke(UriTemplate = "phone", Method = "POST")]
@@ -56,6 +57,13 @@ namespace RegistrationSystem.REST
                         res.message = "没有该志愿者信息";
                         return res;
                     }							
+                }
+                // The caller proves the phone is theirs with the code SendPhone sent to it.
+                if (!_verifyBLL.UseCode(requestData.Phone, requestData.code))
+                {
+                    res.status = "error";
+                    res.message = "验证码错误";
+                    return res;
                 }
                 VolunteerDto volmodel = volunteeres[0];	
                 volmodel.UserID = requestData.userid;

@@ -38,12 +38,17 @@ namespace RegistrationSystem.Tests
         }
 
         [Fact]
-        public void PhoneBindsAnImportedVolunteerOnce()
+        public void PhoneBindsAnImportedVolunteerOnceWithTheCodeSentToThatPhone()
         {
             string phone = Site.Unique("p");
             int volunteer = Rest.Volunteer(0, "学校", "一中", 0, 0, phone);
             int user = Rest.User();
-            Assert.Equal("ok", (string)Rest.Post("VolunteerMothed.svc/phone", new { Phone = phone, userid = user })["status"]);
+            Assert.Equal("验证码错误", (string)Rest.Post("VolunteerMothed.svc/phone", new { Phone = phone, userid = user })["message"]);
+            Rest.Post("Shop/SendPhone.svc/" + phone);
+            string code = (string)Site.Scalar("SELECT Code FROM mem_PhoneVerify WHERE Phone=@p0", phone);
+            Assert.Equal("验证码错误", (string)Rest.Post("VolunteerMothed.svc/phone", new { Phone = phone, userid = user, code = code == "000000" ? "111111" : "000000" })["message"]);
+            Assert.Equal(0, Site.Scalar("SELECT UserID FROM mem_Volunteer WHERE ID=@p0", volunteer));
+            Assert.Equal("ok", (string)Rest.Post("VolunteerMothed.svc/phone", new { Phone = phone, userid = user, code })["status"]);
             Assert.Equal(user + "/1", string.Join("/", Site.Query("SELECT UserID, IsRegister FROM mem_Volunteer WHERE ID=@p0", volunteer).Rows[0].ItemArray));
             Assert.Equal("你已报名成功!", (string)Rest.Post("VolunteerMothed.svc/phone", new { Phone = phone, userid = user })["message"]);
             Assert.Equal("没有该志愿者信息", (string)Rest.Post("VolunteerMothed.svc/phone", new { Phone = Site.Unique("p"), userid = user })["message"]);

@@ -32,6 +32,10 @@ namespace RegistrationSystem.REST.Common
     {
         public string Phone;
         public int userid;
+        /// <summary>
+        /// The code that SendPhone sent to Phone.
+        /// </summary>
+        public string code;
     }
 
     public class VolunteerQuestionRequest
