@@ -270,7 +270,7 @@ namespace RegistrationSystem.REST
                         {
                             UserDto userto = _userBLL.GetModel(volitem.UserID);
                             TeammateItem stationItem = new TeammateItem();
-                            stationItem.logo = userto.Logo;
+                            stationItem.logo = userto == null ? "" : userto.Logo;
                             stationItem.name = volitem.Name;
                             stationItem.isCaptain = volitem.IsCaptain;
                             stationItem.weixin = volitem.WeiXin;
@@ -332,7 +332,7 @@ namespace RegistrationSystem.REST
                             {
                                 UserDto userto = _userBLL.GetModel(volitem.UserID);
                                 TeamItem stationItem = new TeamItem();
-                                stationItem.logo = userto.Logo;
+                                stationItem.logo = userto == null ? "" : userto.Logo;
                                 stationItem.name = volitem.Name;
                                 stationItem.weixin = volitem.WeiXin;
                                 stationItem.phone = volitem.Phone;

@@ -62,9 +62,10 @@ namespace RegistrationSystem.Tests
             Rest.Volunteer(captain, school, highSchool, 1, 1);
             Rest.Volunteer(member, school, highSchool, 1, 0);
             Rest.Volunteer(Rest.User(), school, highSchool, 0, 0);
+            Rest.Volunteer(0, school, highSchool, 1, 0);
 
             var mates = Rest.Post("VolunteerMothed.svc/teammate", new { userid = member })["data"]["results"];
-            Assert.Equal(new[] { "队员", "队长" }, mates.Select(m => (string)m["cardstr"]).OrderBy(s => s, System.StringComparer.Ordinal));
+            Assert.Equal(new[] { "队员", "队员", "队长" }, mates.Select(m => (string)m["cardstr"]).OrderBy(s => s, System.StringComparer.Ordinal));
             Assert.Equal("logo.png", (string)mates.First()["logo"]);
 
             var team = new { userid = captain, province = "江苏", city = "南京", area = "鼓楼", highschool = highSchool };
