@@ -392,6 +392,13 @@ namespace RegistrationSystem.REST
                     {
 						CreateCodePicture(userdto.ID.ToString(), path);
                     }
+					// No image when the WeChat service failed: that is an error, not a link.
+					if (!System.IO.File.Exists(path))
+					{
+						res.status = "error";
+						res.message = "获取数据失败,请稍后再试!";
+						return res;
+					}
 					res.data.results = "http://signup.example" + folderpath + "wxcode" + userdto.ID.ToString() + ".PNG";
                 }
 				else
@@ -538,8 +545,14 @@ namespace RegistrationSystem.REST
                 }
                 return request.GetResponse() as HttpWebResponse;
             }
-            catch
+            catch (WebException ex) when (ex.Response != null)
             {
+                // An error status: its response, so the caller reads and logs the body.
+                return ex.Response as HttpWebResponse;
+            }
+            catch (Exception ex)
+            {
+                LoggerFactory.CreateLog().Error("CreatePostHttpResponse", ex);
                 return null;
             }
         }
