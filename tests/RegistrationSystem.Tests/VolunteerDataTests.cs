@@ -64,11 +64,14 @@ namespace RegistrationSystem.Tests
             string otherCollege = Site.Unique("己");
             int otherId = Rest.College(otherCollege);
             string otherVolunteer = Site.Unique("丙");
-            Site.Insert("INSERT INTO mem_Volunteer (UserID, Year, School, Name, IsApplyCaptain, Status, CreateDate) VALUES (0, 2026, @p0, @p1, 0, 0, now())", otherCollege, otherVolunteer);
+            int otherQuestion = Site.Insert("INSERT INTO edu_CollegeRegisterQuestion (CollegeID, Question) VALUES (@p0, '问丙')", otherId);
+            int otherVolunteerId = Site.Insert("INSERT INTO mem_Volunteer (UserID, Year, School, Name, IsApplyCaptain, Status, CreateDate) VALUES (0, 2026, @p0, @p1, 0, 0, now())", otherCollege, otherVolunteer);
+            Site.Insert("INSERT INTO mem_VolunteerQuestion (VolunteerID, QuestionID, Question, Answer) VALUES (@p0, @p1, 'q', '答丙')", otherVolunteerId, otherQuestion);
             Browser bound = Browser.SignedIn(AdminPagesTests.AddUser(Browser.SignedIn(), otherId), "pw123456");
             sheet = new HSSFWorkbook(new MemoryStream(Click(bound, "btnExport").Body)).GetSheetAt(0);
             Assert.Equal(1, sheet.LastRowNum);
             Assert.Equal(otherVolunteer, sheet.GetRow(1).GetCell(6).ToString());
+            Assert.Equal("问丙/答丙", sheet.GetRow(0).GetCell(19) + "/" + sheet.GetRow(1).GetCell(19));
         }
 
         [Fact]
@@ -87,17 +90,20 @@ namespace RegistrationSystem.Tests
         public void ImportStoresFullRowsAndLogsIncompleteOnes(string extension)
         {
             int[] questions = ConfiguredQuestions();
-            string full = Site.Unique("丁"), shortRow = Site.Unique("戊");
+            string full = Site.Unique("丁"), shortRow = Site.Unique("戊"), sparse = Site.Unique("己");
             IWorkbook book = extension == ".xls" ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
             ISheet sheet = book.CreateSheet("Sheet1");
             var header = Headers.Concat(new[] { "问甲", "问乙" }).ToArray();
             IRow head = sheet.CreateRow(0);
             for (int c = 0; c < header.Length; c++)
                 head.CreateCell(c).SetCellValue(header[c]);
-            foreach (string name in new[] { full, shortRow })
+            foreach (string name in new[] { full, shortRow, sparse })
             {
                 IRow row = sheet.CreateRow(sheet.LastRowNum + 1);
-                string[] values = { "", "示例大学", "", "文学院", "中文", "2020级", name == full ? "S001" : null, name, "男", "320100200001010011", "", "wx", "qq", "a@b.c", "江苏", "南京", "鼓楼", "一中", "是", "答一", "答二" };
+                string[] values = { "", "示例大学", "", "文学院", "中文", "2020级", name == shortRow ? null : "S001", name, "男", "320100200001010011", "", "wx", "qq", "a@b.c", "江苏", "南京", "鼓楼", "一中", "是", "答一", "答二" };
+                // The optional sex, WeChat, QQ and email cells are absent, as a spreadsheet leaves them.
+                if (name == sparse)
+                    values[8] = values[11] = values[12] = values[13] = null;
                 for (int c = 0; c < values.Length; c++)
                     if (values[c] != null)
                         row.CreateCell(c).SetCellValue(values[c]);
@@ -108,11 +114,14 @@ namespace RegistrationSystem.Tests
             book.Write(file);
 
             Browser browser = Click(Browser.SignedIn(), "btnImport", Browser.File("uploadFile", "volunteers" + extension, file.ToArray()));
-            Assert.Contains("总共2行，成功导入1行", browser.Html);
+            Assert.Contains("总共3行，成功导入2行", browser.Html);
             var volunteer = Site.Query("SELECT * FROM mem_Volunteer WHERE Name=@p0", full).Rows[0];
             Assert.Equal("0/校本部/13800000000/2026/1", string.Join("/", volunteer["status"], volunteer["collegearea"], volunteer["phone"], volunteer["year"], volunteer["isapplycaptain"]));
-            var answers = Site.Query("SELECT QuestionID, Answer FROM mem_VolunteerQuestion WHERE VolunteerID=@p0 ORDER BY ID", volunteer["id"]).Rows.Cast<System.Data.DataRow>().Select(r => r[0] + ":" + r[1]);
-            Assert.Equal(new[] { questions[0] + ":答一", questions[1] + ":答二" }, answers);
+            foreach (string name in new[] { full, sparse })
+            {
+                var answers = Site.Query("SELECT QuestionID, Answer FROM mem_VolunteerQuestion WHERE VolunteerID=(SELECT ID FROM mem_Volunteer WHERE Name=@p0) ORDER BY ID", name).Rows.Cast<System.Data.DataRow>().Select(r => r[0] + ":" + r[1]);
+                Assert.Equal(new[] { questions[0] + ":答一", questions[1] + ":答二" }, answers);
+            }
             Assert.Equal(0L, Site.Scalar("SELECT count(*) FROM mem_Volunteer WHERE Name=@p0", shortRow));
             Assert.Contains("第3行数据不全导入失败", File.ReadAllText(Path.Combine(Site.WebRoot, "log", DateTime.Now.ToString("yyyyMMdd") + ".txt")));
         }

@@ -67,6 +67,11 @@ namespace Commons.DAL
             return DbHelper.ExecuteNonQuery(sql, values.ToArray()) > 0;
         }
 
+        public int Delete(int id)
+        {
+            return DeleteBy("ID", id);
+        }
+
         /// <summary>
         /// The first row (by ID) whose column holds the value, or null.
         /// </summary>

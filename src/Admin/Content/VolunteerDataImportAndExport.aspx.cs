@@ -62,9 +62,9 @@ namespace RegistrationSystem.Admin.Content
             
           
 
-            //学校
-            List<CollegeDto> colleges = _collegeBLL.GetList(null, string.Format("Name='{0}'", SqlEscape(MyContext.Current.Config.CollegeName)), "");
-            // Assumes the configured college exists. An empty list throws here.
+            //学校: the exported college, whose questions title the answer columns
+            List<CollegeDto> colleges = _collegeBLL.GetList(null, string.Format("Name='{0}'", SqlEscape(CollegeName)), "");
+            // Assumes the exported college exists. An empty list throws here.
             CollegeDto college = colleges[0];
             List<CollegeRegisterQuestionDto> collegequestions = _collegeRegisterQuestionBLL.GetList(null, string.Format("CollegeID='{0}'", college.ID), "ID ASC");
 
@@ -291,14 +291,15 @@ namespace RegistrationSystem.Admin.Content
             catch
             {
                 //XSSF -- > 读取 Excel 2007 的版本
+                if (file != null)
+                    file.Close();
                 file = new FileStream(Server.MapPath(path), FileMode.Open, FileAccess.Read);
                 hssfworkbook = new XSSFWorkbook(file);
 
             }
             finally
             {
-                // Only the last stream opened is closed here. If the first reader threw, its
-                // stream is left for the garbage collector.
+                // The last stream opened; the catch closed the first one if its reader threw.
                 file.Close();
                 file.Dispose();
             }
@@ -369,6 +370,7 @@ namespace RegistrationSystem.Admin.Content
                     }
 
 
+                    int id = 0;
                     try
                     {
                         VolunteerDto model = new VolunteerDto();
@@ -416,9 +418,9 @@ namespace RegistrationSystem.Admin.Content
                         }
 
                         // The volunteer is saved before its answers. If an answer insert throws,
-                        // the volunteer row stays but is not counted as a success, and the row is
+                        // the catch deletes the volunteer and its answers again, and the row is
                         // logged as an error.
-                        int id = _volunteerBLL.Add(model);
+                        id = _volunteerBLL.Add(model);
                         //学校
                         List<CollegeDto> colleges = _collegeBLL.GetList(null, string.Format("Name='{0}'", SqlEscape(MyContext.Current.Config.CollegeName)), "");
                         CollegeDto college = colleges[0];
@@ -426,9 +428,10 @@ namespace RegistrationSystem.Admin.Content
 
 
                         // Answers start at column 19, so each cell from 19 on is paired with the
-                        // college's questions in ID order. A row with 22 cells and 5 questions
-                        // stores 3 answers. Extra cells beyond the question count are dropped.
-                        for (int c = 0; c < row.Cells.Count-19 && c < collegequestions.Count; c++)
+                        // college's questions in ID order. A row reaching column 21 with 5
+                        // questions stores 3 answers. Extra cells beyond the question count are
+                        // dropped. LastCellNum counts absent optional cells too, as Cells does not.
+                        for (int c = 0; c < row.LastCellNum-19 && c < collegequestions.Count; c++)
                         {
                             VolunteerQuestionDto question = new VolunteerQuestionDto();
                             question.VolunteerID = id;
@@ -449,6 +452,11 @@ namespace RegistrationSystem.Admin.Content
                     }
                     catch (Exception ex)
                     {
+                        if (id > 0)
+                        {
+                            _volunteerQuestionBLL.DeleteByVolId(id);
+                            _volunteerBLL.Delete(id);
+                        }
                         slog.Append("第" + (i + 1).ToString() + "行导入出错\r\n" + ex.Message + "\r\n");
                     }
 
