@@ -118,7 +118,7 @@ namespace RegistrationSystem.Admin.Edit
         //修改某条记录
         private int EditData(int id)
         {
-            int flag = 1;
+            int flag = 0;
             var model = _userBLL.GetModel(id);
             if (model != null)
             {
@@ -131,6 +131,10 @@ namespace RegistrationSystem.Admin.Edit
                 if (model.CollegeId != 0)
                 {
                     model.CollegeName = ddlSchool.SelectedItem.Text;
+                }
+                else
+                {
+                    model.CollegeName = null;
                 }
                 flag = _userBLL.Update(model) ? 1 : 0;
                 if (flag == 1)

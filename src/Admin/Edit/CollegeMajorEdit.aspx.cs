@@ -110,7 +110,7 @@ namespace RegistrationSystem.Admin.Edit
         //修改某条记录
         private int EditData(int id)
         {
-            int flag = 1;
+            int flag = 0;
             var model = _collegeMajorBLL.GetModel(id);
             if (model != null)
             {

@@ -176,9 +176,8 @@ namespace RegistrationSystem.Admin.Edit
 
         private int EditData(int id)
         {
-            // Always 1, so a missing record or a failed update still reports success; only the
-            // duplicate check returns -2.
-            int result = 1;
+            // 1 only when the record is found and updated; the duplicate check returns -2.
+            int result = 0;
 
             CollegeDto model = _collegeBLL.GetModel(id);
             if (model != null)
@@ -217,7 +216,7 @@ namespace RegistrationSystem.Admin.Edit
                     model.EwmImg = ewmimg;
                
                 model.WeiXinUrl = this.txtWeiXinUrl.Text.Trim();
-                _collegeBLL.Update(model);
+                result = _collegeBLL.Update(model) ? 1 : 0;
             }
             return result;
         }

@@ -113,8 +113,8 @@ namespace RegistrationSystem.Admin.Edit
 
         private int EditData(int id)
         {
-            // Stays 1 even when no record is found, so a stale id still reports success.
-            int result = 1;
+            // 1 only when the record is found and updated, so a stale id reports failure.
+            int result = 0;
 
             HighSchoolDto dto = _highSchoolBLL.GetModel(id);
             if (dto != null)
@@ -134,7 +134,7 @@ namespace RegistrationSystem.Admin.Edit
                 }
                
 
-                _highSchoolBLL.Update(dto);
+                result = _highSchoolBLL.Update(dto) ? 1 : 0;
             }
             return result;
         }
