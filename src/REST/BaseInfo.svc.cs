@@ -33,7 +33,7 @@ namespace RegistrationSystem.REST
     [ApplicationErrorHandler]
     [ServiceContract]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    [System.ServiceModel.ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class CollegeBaseInfo
     {
         #region 字段、属性
@@ -55,7 +55,7 @@ namespace RegistrationSystem.REST
             ResponseResultList<CollegeNameItem> resultList = new ResponseResultList<CollegeNameItem>();
             try
             {
-                List<CollegeDto> list = _collegeBLL.GetList(null, string.Format("Status='1' and ID in (select CollegeID from dbo.edu_CollegeRegisterInfo where Status='1')"), "");
+                List<CollegeDto> list = _collegeBLL.GetList(null, "Status='1' and ID in (select CollegeID from dbo.edu_CollegeRegisterInfo where Status='1')", "");
                 resultList.data = new ResponseResults<CollegeNameItem>();
                 resultList.data.results = new List<CollegeNameItem>();
                 resultList.status = "ok";
@@ -361,7 +361,7 @@ namespace RegistrationSystem.REST
             ResponseResultList<ProvinceItem> resultList = new ResponseResultList<ProvinceItem>();
             try
             {
-                List<CollegeDto> list = _collegeBLL.GetList(null, string.Format("Status='1' and ID in (select CollegeID from dbo.edu_CollegeRegisterInfo where Status='1')"), "");
+                List<CollegeDto> list = _collegeBLL.GetList(null, "Status='1' and ID in (select CollegeID from dbo.edu_CollegeRegisterInfo where Status='1')", "");
                 resultList.data = new ResponseResults<ProvinceItem>();
                 resultList.data.results = new List<ProvinceItem>();
 

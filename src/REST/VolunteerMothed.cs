@@ -180,7 +180,7 @@ namespace RegistrationSystem.REST
                 //思考题
                 VolunteerQuestionRequest requestData = new VolunteerQuestionRequest();
                 HelperMethod.StreamToMethod(stream, requestData);
-                List<QustionAnswer> qaList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<QustionAnswer>>(requestData.question);
+                List<QuestionAnswer> qaList = JsonConvert.DeserializeObject<List<QuestionAnswer>>(requestData.question);
                 if (qaList == null || qaList.Count == 0)
                 {
                     res.status = "error";
@@ -189,7 +189,7 @@ namespace RegistrationSystem.REST
                 }
                 //先物理删掉原先的
                 _volunteerQuestionBLL.DeleteByVolId(requestData.volunteerid);
-                foreach (QustionAnswer qa in qaList)
+                foreach (QuestionAnswer qa in qaList)
                 {
                     VolunteerQuestionDto model = new VolunteerQuestionDto();
                     model.Answer = qa.answer;
@@ -268,17 +268,17 @@ namespace RegistrationSystem.REST
                     {
 						foreach (VolunteerDto volitem in list)
                         {
-                            UserDto userto = _userBLL.GetModel(volitem.UserID);
-                            TeammateItem stationItem = new TeammateItem();
-                            stationItem.logo = userto == null ? "" : userto.Logo;
-                            stationItem.name = volitem.Name;
-                            stationItem.isCaptain = volitem.IsCaptain;
-                            stationItem.weixin = volitem.WeiXin;
-                            stationItem.phone = volitem.Phone;
-							stationItem.cardstr = "队员";
-                            if (volitem.IsCaptain == 1) stationItem.cardstr = "队长";
-							stationItem.status = volitem.Status;
-                            res.data.results.Add(stationItem);
+                            UserDto userdto = _userBLL.GetModel(volitem.UserID);
+                            TeammateItem teammateItem = new TeammateItem();
+                            teammateItem.logo = userdto == null ? "" : userdto.Logo;
+                            teammateItem.name = volitem.Name;
+                            teammateItem.isCaptain = volitem.IsCaptain;
+                            teammateItem.weixin = volitem.WeiXin;
+                            teammateItem.phone = volitem.Phone;
+							teammateItem.cardstr = "队员";
+                            if (volitem.IsCaptain == 1) teammateItem.cardstr = "队长";
+							teammateItem.status = volitem.Status;
+                            res.data.results.Add(teammateItem);
                         }
                     }
                     else
@@ -330,16 +330,16 @@ namespace RegistrationSystem.REST
                         {
 							foreach (VolunteerDto volitem in list)
                             {
-                                UserDto userto = _userBLL.GetModel(volitem.UserID);
-                                TeamItem stationItem = new TeamItem();
-                                stationItem.logo = userto == null ? "" : userto.Logo;
-                                stationItem.name = volitem.Name;
-                                stationItem.weixin = volitem.WeiXin;
-                                stationItem.phone = volitem.Phone;
-                                stationItem.cardstr = "队员";
-                                if (volitem.IsCaptain == 1) stationItem.cardstr = "队长";
-                                stationItem.schoolname = volitem.School;
-                                res.data.results.Add(stationItem);
+                                UserDto userdto = _userBLL.GetModel(volitem.UserID);
+                                TeamItem teamItem = new TeamItem();
+                                teamItem.logo = userdto == null ? "" : userdto.Logo;
+                                teamItem.name = volitem.Name;
+                                teamItem.weixin = volitem.WeiXin;
+                                teamItem.phone = volitem.Phone;
+                                teamItem.cardstr = "队员";
+                                if (volitem.IsCaptain == 1) teamItem.cardstr = "队长";
+                                teamItem.schoolname = volitem.School;
+                                res.data.results.Add(teamItem);
                             }
                         }
                         else
@@ -432,7 +432,7 @@ namespace RegistrationSystem.REST
 
 				res.data = new DivideCash();
                 var model = _userBLL.GetModel(requestData.userid);
-                res.data.money = model.DivideMoney.HasValue ?  model.DivideMoney.Value : 0M;
+                res.data.money = model.DivideMoney ?? 0M;
                 res.data.desc = "最低提现额度为100元";
                 res.data.results = new List<DivideCashItem>();
                 res.data.results.Add(new DivideCashItem { id = 1, money = 100, desc = "100元" });
@@ -462,15 +462,15 @@ namespace RegistrationSystem.REST
             string appId = ConfigurationSettings.AppSettings["XCXAPPIDTwo"];
             string secret = ConfigurationSettings.AppSettings["XCXAppSecretTwo"];
             string tokenUrl = "https://api.weixin.qq.com/cgi-bin/token?grant_type=client_credential&appid=" + appId + "&secret=" + secret;
-            var tokeResult = CreatePostHttpResponse("GET", tokenUrl, null, null, Encoding.GetEncoding("utf-8"));
-            if (tokeResult != null)
+            var tokenResult = CreatePostHttpResponse("GET", tokenUrl, null, null, Encoding.GetEncoding("utf-8"));
+            if (tokenResult != null)
             {
-                var zstream = tokeResult.GetResponseStream();
-                StreamReader sr = new StreamReader(zstream);
+                var tokenStream = tokenResult.GetResponseStream();
+                StreamReader sr = new StreamReader(tokenStream);
                 var tokenstr = sr.ReadToEnd();
-                tokeResult.Close();
+                tokenResult.Close();
 
-                WXAccessTokenItem tokenitem = Newtonsoft.Json.JsonConvert.DeserializeObject<WXAccessTokenItem>(tokenstr);
+                WXAccessTokenItem tokenitem = JsonConvert.DeserializeObject<WXAccessTokenItem>(tokenstr);
                 if(!string.IsNullOrWhiteSpace(tokenitem.errcode))
                 {
                     LoggerFactory.CreateLog().Debug(string.Format("wxtoken:errcode={0}，errmsg={1}", tokenitem.errcode, tokenitem.errmsg));
@@ -489,15 +489,15 @@ namespace RegistrationSystem.REST
                     {
                         if (result.StatusCode != HttpStatusCode.OK)
                         {
-                            var zstreamerror = result.GetResponseStream();
-                            StreamReader srerror = new StreamReader(zstreamerror);
+                            var errorStream = result.GetResponseStream();
+                            StreamReader srerror = new StreamReader(errorStream);
                             var resultstr = srerror.ReadToEnd();
                             result.Close();
                             LoggerFactory.CreateLog().Debug(string.Format("wxcodepicture:result={0}", resultstr));
                             return;
                         }
-                        var zstreamresult = result.GetResponseStream();
-                        byte[] bytes = StreamToBytes(zstreamresult);
+                        var resultStream = result.GetResponseStream();
+                        byte[] bytes = StreamToBytes(resultStream);
                         result.Close();
 
                         File.WriteAllBytes(path, bytes);
@@ -524,8 +524,7 @@ namespace RegistrationSystem.REST
             try
             {
                 //创建请求对象
-                HttpWebRequest request = null;
-                request = WebRequest.Create(url) as HttpWebRequest;
+                HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
                 request.Timeout = 60000;
                 request.Method = Method;
                 request.ContentType = "application/json;charset=UTF-8";

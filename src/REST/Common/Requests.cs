@@ -42,12 +42,12 @@ namespace RegistrationSystem.REST.Common
     {
         public int volunteerid;
         /// <summary>
-        /// A JSON list of QustionAnswer.
+        /// A JSON list of QuestionAnswer.
         /// </summary>
         public string question;
     }
 
-    public class QustionAnswer
+    public class QuestionAnswer
     {
         public int id;
         public string question;

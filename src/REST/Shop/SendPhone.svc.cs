@@ -12,7 +12,7 @@ using RegistrationSystem.REST.ErrorHandlers;
 
 namespace RegistrationSystem.REST.Shop
 {
-    [ApplicationErrorHandlerAttribute]
+    [ApplicationErrorHandler]
     [ServiceContract]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
