@@ -27,10 +27,10 @@ namespace RegistrationSystem.Admin.Content
         CollegeBLL _collegeBLL = new CollegeBLL();
         CollegeRegisterQuestionBLL _collegeRegisterQuestionBLL = new CollegeRegisterQuestionBLL();
         VolunteerQuestionBLL _volunteerQuestionBLL = new VolunteerQuestionBLL();
-       public  IWorkbook hssfworkbook = null;
+       public  IWorkbook workbook = null;
         public ISheet sheet = null;
         public int rowscount;
-        public int lastcell;
+        public int successcount;
         protected void Page_Load(object sender, EventArgs e)
         {
             
@@ -73,7 +73,7 @@ namespace RegistrationSystem.Admin.Content
             {
                 // The column name spelling must match the headers added below and the cell
                 // assignments in the row loop.
-                dt.Columns.Add("Qusetion" + cq.ToString(), Type.GetType("System.String"));
+                dt.Columns.Add("Question" + cq.ToString(), Type.GetType("System.String"));
             }
             //给每行手动赋值
             foreach (DataRow dr in dt.Rows)
@@ -97,7 +97,7 @@ namespace RegistrationSystem.Admin.Content
                     // The export has exactly eight answer columns, so any answers past the eighth
                     // are dropped.
                     if (cq > 8) break;
-                    dr["Qusetion" + cq.ToString()] = question.Answer;
+                    dr["Question" + cq.ToString()] = question.Answer;
                     cq++;
                 }
                 dr.EndEdit();
@@ -127,25 +127,22 @@ namespace RegistrationSystem.Admin.Content
             datamanager.AddColumn("CreateDate", "报名时间");
 
             int i = 1;
+            foreach (CollegeRegisterQuestionDto question in collegequestions)
             {
-                foreach (CollegeRegisterQuestionDto question in collegequestions)
+                datamanager.AddColumn("Question" + i.ToString(), question.Question);
+                i++;
+            }
+            // Every one of the eight answer columns gets a header. Columns with no question
+            // get an empty title so the column count always matches the DataTable. If a
+            // college has more than eight questions, i passes 9 and the extra titles point at
+            // "Question" columns that don't exist.
+            if (i < 9)
+            {
+                i = collegequestions.Count + 1;
+                for (; i < 9; i++)
                 {
-                    datamanager.AddColumn("Qusetion" + i.ToString(), question.Question);
-                    i++;
+                    datamanager.AddColumn("Question" + i.ToString(), "");
                 }
-                // Every one of the eight answer columns gets a header. Columns with no question
-                // get an empty title so the column count always matches the DataTable. If a
-                // college has more than eight questions, i passes 9 and the extra titles point at
-                // "Qusetion" columns that don't exist.
-                if (i < 9)
-                {
-                    i = collegequestions.Count + 1;
-                    for (; i < 9; i++)
-                    {
-                        datamanager.AddColumn("Qusetion" + i.ToString(), "");
-                    }
-                }
-
             }
 
             datamanager.AddDataTable(dt, "寒宣志愿者报名信息");
@@ -165,9 +162,9 @@ namespace RegistrationSystem.Admin.Content
             strContent = strContent.Replace(rows[0], rows[0].Replace("Title", strTitle));
 
             //生成自定义行
-            string str3 = rows[2];
+            string rowTemplate = rows[2];
 
-            List<string> tags = XMLHelper.GetExeclCellTag(str3);
+            List<string> tags = XMLHelper.GetExeclCellTag(rowTemplate);
 
             StringBuilder str = new StringBuilder();
             for (int i = 0; i < list.Count; i++)
@@ -185,7 +182,7 @@ namespace RegistrationSystem.Admin.Content
                 str.Append(tags[8].Replace("payName", model.AreaName));
                 str.Append("</Row>");
             }
-            strContent = strContent.Replace(str3, str.ToString());
+            strContent = strContent.Replace(rowTemplate, str.ToString());
             xs.InnerXml = strContent;
             // The timestamp uses "yyy" and the 12-hour "hh" format, so morning and afternoon runs
             // can produce the same name.
@@ -216,7 +213,7 @@ namespace RegistrationSystem.Admin.Content
             List<string> tags = XMLHelper.GetExeclCellTag(rows[0]);
 
             //生成单元格
-            string str3 = tags[19];
+            string questionCell = tags[19];
             StringBuilder str = new StringBuilder(); 
            
             foreach (CollegeRegisterQuestionDto question in collegequestions)
@@ -227,7 +224,7 @@ namespace RegistrationSystem.Admin.Content
                 str.Append(tags[19].Replace("Question", question.Question));
             }
              
-            strContent = strContent.Replace(str3, str.ToString());
+            strContent = strContent.Replace(questionCell, str.ToString());
             xs.InnerXml = strContent;
 
             //生成文件
@@ -269,7 +266,7 @@ namespace RegistrationSystem.Admin.Content
             InitializeWorkbook("~/Upload/Temp/" + Upfile);//读Excel
 
 
-            GetAllEncouragement();
+            ImportVolunteers();
 
         }
 
@@ -285,7 +282,7 @@ namespace RegistrationSystem.Admin.Content
             {
                 //HSSF -- > 读取 Excel 2003 以前(包含2003)的版本
                 file = new FileStream(Server.MapPath(path), FileMode.Open, FileAccess.Read);
-                hssfworkbook = new HSSFWorkbook(file);
+                workbook = new HSSFWorkbook(file);
 
             }
             catch
@@ -294,7 +291,7 @@ namespace RegistrationSystem.Admin.Content
                 if (file != null)
                     file.Close();
                 file = new FileStream(Server.MapPath(path), FileMode.Open, FileAccess.Read);
-                hssfworkbook = new XSSFWorkbook(file);
+                workbook = new XSSFWorkbook(file);
 
             }
             finally
@@ -304,11 +301,11 @@ namespace RegistrationSystem.Admin.Content
                 file.Dispose();
             }
 
-            sheet = hssfworkbook.GetSheetAt(0);
+            sheet = workbook.GetSheetAt(0);
 
         }
 
-        protected void GetAllEncouragement()
+        protected void ImportVolunteers()
         {
             // LastRowNum is zero-based, so 0 means the sheet has at most a header row and no data.
             if (sheet.LastRowNum <= 0)
@@ -344,7 +341,7 @@ namespace RegistrationSystem.Admin.Content
                 // This total counts every row after the header, including skipped ones, so it can
                 // be more than the success count.
                 rowscount = sheet.LastRowNum;//总行数
-                lastcell = 0;//成功行数
+                successcount = 0;//成功行数
                 for (int i = 1; i <= sheet.LastRowNum; i++)
                 {
 
@@ -356,11 +353,11 @@ namespace RegistrationSystem.Admin.Content
                         || row.GetCell(5) == null || row.GetCell(6) == null || row.GetCell(7) == null || row.GetCell(9) == null
                         || row.GetCell(10) == null || row.GetCell(14) == null || row.GetCell(15) == null || row.GetCell(16) == null
                          || row.GetCell(17) == null
-                      || row.GetCell(0).GetValue(hssfworkbook).Trim() == "" || row.GetCell(1).GetValue(hssfworkbook).Trim() == "" || row.GetCell(3).GetValue(hssfworkbook).Trim() == ""
-                      || row.GetCell(4).GetValue(hssfworkbook).Trim() == "" || row.GetCell(5).GetValue(hssfworkbook).Trim() == "" || row.GetCell(6).GetValue(hssfworkbook).Trim()==""
-                       || row.GetCell(7).GetValue(hssfworkbook).Trim() == "" || row.GetCell(9).GetValue(hssfworkbook).Trim() == "" || row.GetCell(10).GetValue(hssfworkbook).Trim()==""
-                        || row.GetCell(14).GetValue(hssfworkbook).Trim() == "" || row.GetCell(15).GetValue(hssfworkbook).Trim() == "" || row.GetCell(16).GetValue(hssfworkbook).Trim()==""
-                        || row.GetCell(17).GetValue(hssfworkbook).Trim()==""
+                      || row.GetCell(0).GetValue(workbook).Trim() == "" || row.GetCell(1).GetValue(workbook).Trim() == "" || row.GetCell(3).GetValue(workbook).Trim() == ""
+                      || row.GetCell(4).GetValue(workbook).Trim() == "" || row.GetCell(5).GetValue(workbook).Trim() == "" || row.GetCell(6).GetValue(workbook).Trim()==""
+                       || row.GetCell(7).GetValue(workbook).Trim() == "" || row.GetCell(9).GetValue(workbook).Trim() == "" || row.GetCell(10).GetValue(workbook).Trim()==""
+                        || row.GetCell(14).GetValue(workbook).Trim() == "" || row.GetCell(15).GetValue(workbook).Trim() == "" || row.GetCell(16).GetValue(workbook).Trim()==""
+                        || row.GetCell(17).GetValue(workbook).Trim()==""
                         )
                     {
                         // Row numbers in the log are 1-based, to match what the user sees in
@@ -374,33 +371,33 @@ namespace RegistrationSystem.Admin.Content
                     try
                     {
                         VolunteerDto model = new VolunteerDto();
-                        model.Year = TypeConverter.StrToInt(row.GetCell(0).GetValue(hssfworkbook).Trim());
-                        model.School = row.GetCell(1).GetValue(hssfworkbook).Trim();
+                        model.Year = TypeConverter.StrToInt(row.GetCell(0).GetValue(workbook).Trim());
+                        model.School = row.GetCell(1).GetValue(workbook).Trim();
 
-                        model.CollegeArea = row.GetCell(2).GetValue(hssfworkbook).Trim();
-                        model.CollegeFaculty = row.GetCell(3).GetValue(hssfworkbook).Trim();
-                        model.CollegeMajor = row.GetCell(4).GetValue(hssfworkbook).Trim();
-                        model.CollegeGrade = row.GetCell(5).GetValue(hssfworkbook).Trim();
-                        model.StudentCode = row.GetCell(6).GetValue(hssfworkbook).Trim();
+                        model.CollegeArea = row.GetCell(2).GetValue(workbook).Trim();
+                        model.CollegeFaculty = row.GetCell(3).GetValue(workbook).Trim();
+                        model.CollegeMajor = row.GetCell(4).GetValue(workbook).Trim();
+                        model.CollegeGrade = row.GetCell(5).GetValue(workbook).Trim();
+                        model.StudentCode = row.GetCell(6).GetValue(workbook).Trim();
 
-                        model.Name = row.GetCell(7).GetValue(hssfworkbook).Trim();
+                        model.Name = row.GetCell(7).GetValue(workbook).Trim();
 
 
                         // "男" is stored as 1, "女" as 2, and anything else as 0.
-                        model.Sex = (row.GetCell(8).GetValue(hssfworkbook).Trim() == "男") ? 1 : (row.GetCell(8).GetValue(hssfworkbook).Trim() == "女" ? 2 : 0);
-                        model.CardID = row.GetCell(9).GetValue(hssfworkbook).Trim();
-                        model.Phone = row.GetCell(10).GetValue(hssfworkbook).Trim();
-                        model.WeiXin = row.GetCell(11).GetValue(hssfworkbook).Trim();
-                        model.QQ = row.GetCell(12).GetValue(hssfworkbook).Trim();
-                        model.Email = row.GetCell(13).GetValue(hssfworkbook).Trim();
-                        model.TargetProvince = row.GetCell(14).GetValue(hssfworkbook).Trim();
-                        model.TargetCity = row.GetCell(15).GetValue(hssfworkbook).Trim();
-                        model.TargetArea = row.GetCell(16).GetValue(hssfworkbook).Trim();
-                        model.HighSchool = row.GetCell(17).GetValue(hssfworkbook).Trim();
+                        model.Sex = (row.GetCell(8).GetValue(workbook).Trim() == "男") ? 1 : (row.GetCell(8).GetValue(workbook).Trim() == "女" ? 2 : 0);
+                        model.CardID = row.GetCell(9).GetValue(workbook).Trim();
+                        model.Phone = row.GetCell(10).GetValue(workbook).Trim();
+                        model.WeiXin = row.GetCell(11).GetValue(workbook).Trim();
+                        model.QQ = row.GetCell(12).GetValue(workbook).Trim();
+                        model.Email = row.GetCell(13).GetValue(workbook).Trim();
+                        model.TargetProvince = row.GetCell(14).GetValue(workbook).Trim();
+                        model.TargetCity = row.GetCell(15).GetValue(workbook).Trim();
+                        model.TargetArea = row.GetCell(16).GetValue(workbook).Trim();
+                        model.HighSchool = row.GetCell(17).GetValue(workbook).Trim();
 
                         // Only the exact value "是" counts as applying for captain. Any other value
                         // gives 0.
-                        model.IsApplyCaptain = (row.GetCell(18).GetValue(hssfworkbook).Trim() == "是") ? 1 : 0;
+                        model.IsApplyCaptain = (row.GetCell(18).GetValue(workbook).Trim() == "是") ? 1 : 0;
                         model.IsCaptain = 0;
                         model.IsAdjustment = 1;
                         model.IsRegister = 0;
@@ -437,7 +434,7 @@ namespace RegistrationSystem.Admin.Content
                             question.VolunteerID = id;
                             question.QuestionID = collegequestions[c].ID;
                             question.Question = collegequestions[c].Question;
-                            question.Answer = row.GetCell(19 + c).GetValue(hssfworkbook).Trim();
+                            question.Answer = row.GetCell(19 + c).GetValue(workbook).Trim();
                             _volunteerQuestionBLL.Add(question);
                         }
 
@@ -446,7 +443,7 @@ namespace RegistrationSystem.Admin.Content
                         // counted.
                         if (id > 0)
                         {
-                            lastcell++;
+                            successcount++;
                         }
 
                     }
@@ -475,10 +472,10 @@ namespace RegistrationSystem.Admin.Content
                 }
 
                 // Runs in finally, so the summary is shown even after an outer error.
-                ShowMsg("总共" + rowscount.ToString() + "行，成功导入" + lastcell.ToString() + "行", true);
+                ShowMsg("总共" + rowscount.ToString() + "行，成功导入" + successcount.ToString() + "行", true);
                 //关闭对话框
                 ScriptManager.RegisterClientScriptBlock(this.Page, this.Page.GetType(), Guid.NewGuid().ToString(), @"
-                   layer.msg('总共" + rowscount.ToString() + "行，成功导入" + lastcell.ToString() + @"行',{time:2000},function(){ 
+                   layer.msg('总共" + rowscount.ToString() + "行，成功导入" + successcount.ToString() + @"行',{time:2000},function(){ 
                    $('.import-pop').hide(); });
                     ", true);
 
@@ -491,26 +488,26 @@ namespace RegistrationSystem.Admin.Content
         private void Log(string content)
         {
 
-            string strPah = AppDomain.CurrentDomain.BaseDirectory;
-            if (!string.IsNullOrEmpty(strPah))
+            string strPath = AppDomain.CurrentDomain.BaseDirectory;
+            if (!string.IsNullOrEmpty(strPath))
             {
-                strPah = AppDomain.CurrentDomain.BaseDirectory + "log";
-                if (!Directory.Exists(strPah))
+                strPath = AppDomain.CurrentDomain.BaseDirectory + "log";
+                if (!Directory.Exists(strPath))
                 {
-                    Directory.CreateDirectory(strPah);
+                    Directory.CreateDirectory(strPath);
                 }
                 // Logs go into one file per day under the app's log folder and are appended.
                 // System default encoding is used so the Chinese text reads correctly on the
                 // server.
-                strPah = strPah + "\\" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
-                if (!File.Exists(strPah))
+                strPath = strPath + "\\" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+                if (!File.Exists(strPath))
                 {
-                    FileStream fs = File.Create(strPah);
+                    FileStream fs = File.Create(strPath);
                     fs.Close();
                 }
-                if (File.Exists(strPah))
+                if (File.Exists(strPath))
                 {
-                    StreamWriter sw = new StreamWriter(strPah, true, System.Text.Encoding.Default);
+                    StreamWriter sw = new StreamWriter(strPath, true, System.Text.Encoding.Default);
                     sw.WriteLine(DateTime.Now);
                     sw.WriteLine("日志类型：用户导入");
                     sw.WriteLine("详情：" + content);
