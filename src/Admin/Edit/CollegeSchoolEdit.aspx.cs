@@ -9,12 +9,12 @@ using Web.Framework.Controls;
 using Web.Framework.Html;
 namespace RegistrationSystem.Admin.Edit
 {
+    /// <summary>
+    /// Page for adding or editing one university; hidID holds its ID across postbacks, with 0
+    /// meaning a new record.
+    /// </summary>
     public partial class CollegeSchoolEdit : Web.Framework.MyPage
     {
-        /// <summary>
-        /// Page for adding or editing one university; hidID holds its ID across postbacks, with 0
-        /// meaning a new record.
-        /// </summary>
         private CollegeBLL _collegeBLL = new CollegeBLL();
 
         private CollegeGradeBLL _collegeGradeBLL = new CollegeGradeBLL();
@@ -266,8 +266,8 @@ namespace RegistrationSystem.Admin.Edit
                 // Files go to ~/Upload/img/<path>/, where path is Logo, Banner or EWM; the folder
                 // must exist or SaveAs throws.
                 string Web_filepath = Server.MapPath("~/Upload/img/"+path+"/"); //获取绝对路径
-                string NewFileFullNmae = Web_filepath + newFileName; //设置绝对路径中的新全名
-                hpf.SaveAs(NewFileFullNmae); //保存文件
+                string NewFileFullName = Web_filepath + newFileName; //设置绝对路径中的新全名
+                hpf.SaveAs(NewFileFullName); //保存文件
 
                 fileName = newFileName;
             }

@@ -10,12 +10,12 @@ using Web.Framework.Controls;
 
 namespace RegistrationSystem.Admin.Edit
 {
+    /// <summary>
+    /// Page that sets which fields a university's registration form shows and edits its
+    /// questions.
+    /// </summary>
     public partial class CollegeSchoolResInfo : Web.Framework.MyPage
     {
-        /// <summary>
-        /// Page that sets which fields a university's registration form shows and edits its
-        /// questions.
-        /// </summary>
         private CollegeRegisterInfoBLL _collegeRegisterInfoBLL = new CollegeRegisterInfoBLL();
 
         private CollegeBLL _collegeBLL = new CollegeBLL();

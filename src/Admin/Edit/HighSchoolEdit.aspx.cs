@@ -10,11 +10,11 @@ using Web.Framework.Controls;
 using Web.Framework.Html;
 namespace RegistrationSystem.Admin.Edit
 {
+    /// <summary>
+    /// Page for adding or editing one high school; hidID is 0 in add mode.
+    /// </summary>
     public partial class HighSchoolEdit : Web.Framework.MyPage
     {
-        /// <summary>
-        /// Page for adding or editing one high school; hidID is 0 in add mode.
-        /// </summary>
         private HighSchoolBLL _highSchoolBLL = new HighSchoolBLL();
         protected void Page_Load(object sender, EventArgs e)
         {
