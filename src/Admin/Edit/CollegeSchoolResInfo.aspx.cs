@@ -37,9 +37,6 @@ namespace RegistrationSystem.Admin.Edit
             {
                 if (!string.IsNullOrWhiteSpace(Request.QueryString["id"]))
                 {
-                     // First load of this university's page.
-                     quesnum = 1;
-                     queslist = new List<CollegeRegisterQuestionDto>();
                     this.hidID.Value = Request.QueryString["id"];
                     Id = Convert.ToInt32(this.hidID.Value);
                     BindData();
